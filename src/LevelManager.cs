@@ -722,6 +722,7 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	void wrong(int num){
+		wrongCount += num;
 	}
 
 	void move(Vector2 pos){
