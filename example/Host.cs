@@ -69,12 +69,15 @@ public static class Host
         target.SendMessage("OnClick");
     }
 
+    /// <summary>Frames for a move of this many pixels, 10 pixels a frame.</summary>
+    static int Steps(float distance) => Math.Max(1, (int)Math.Ceiling(distance / 10));
+
     static Vector2 Lerp(Vector2 a, Vector2 b, float f) => new Vector2(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f);
 
     /// <summary>One finger down, held still for `hold` more frames, moved 10 pixels a frame, then up.</summary>
     static void Gesture(Vector2 from, Vector2 to, int hold)
     {
-        int steps = Math.Max(1, (int)Math.Ceiling(Vector2.Distance(from, to) / 10));
+        int steps = Steps(Vector2.Distance(from, to));
         for (int i = 0; i <= hold; i++) Engine.Frame(new[] { from });
         for (int i = 1; i <= steps; i++) Engine.Frame(new[] { Lerp(from, to, i / (float)steps) });
         Engine.Frame();
@@ -83,7 +86,7 @@ public static class Host
     /// <summary>Two fingers about the screen's centre, from d1 to d2 pixels apart, then up.</summary>
     static void Pinch(float d1, float d2)
     {
-        int steps = Math.Max(1, (int)Math.Ceiling(Math.Abs(d2 - d1) / 10));
+        int steps = Steps(Math.Abs(d2 - d1));
         for (int i = 0; i <= steps; i++)
         {
             float d = d1 + (d2 - d1) * i / steps;
