@@ -154,8 +154,10 @@ public class LevelManager : MonoBehaviour {
 		}
 		Vars.loadImg (Vars.selectLevel);
 
-		// Every level below the selected one is recorded as cleared.
-		Vars.clearLevel = Vars.selectLevel - 1;
+		// The furthest level reached is kept: every level below it is recorded as cleared.
+		if(Vars.selectLevel - 1 > Vars.clearLevel){
+			Vars.clearLevel = Vars.selectLevel - 1;
+		}
 		PlayerPrefs.SetInt ("clearLevel",Vars.clearLevel);
 
 		wrongCount = 0;
@@ -167,6 +169,9 @@ public class LevelManager : MonoBehaviour {
 		// both index palletBtns by palette slot.
 		makePallet();
 
+		if(loadTex != null){
+			Destroy(loadTex);
+		}
 		loadTex = null;
 		if(System.IO.File.Exists(path))
 		{

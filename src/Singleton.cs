@@ -14,7 +14,7 @@ public class Singleton<T>  : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            // After any singleton is destroyed, every Instance returns null; the flag is static
+            // Once the application is quitting, every Instance returns null; the flag is static
             // per closed generic type.
             if (applicationIsQuitting)
             {
@@ -47,9 +47,9 @@ public class Singleton<T>  : MonoBehaviour where T : MonoBehaviour
     }
     
     /// <summary>
-    /// Destroying any instance, not only on quit, flips the flag for this T.
+    /// Quitting flips the flag for this T; a destroyed instance is found or created again.
     /// </summary>
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
         applicationIsQuitting = true;
     }

@@ -144,6 +144,8 @@ public class StageManager : MonoBehaviour
             continueBaseTexture.height = (int)(baseTexture.height * size) + (int)(baseTexture.height * size) % 2;
 
             // Without the saved PNG, the continue panel shows only the dimmed base image.
+            if (continueTexture.mainTexture != null) Destroy(continueTexture.mainTexture);
+            continueTexture.mainTexture = null;
             if (File.Exists(path))
             {
                 byte[] imgBytes = File.ReadAllBytes(path);

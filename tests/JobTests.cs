@@ -131,6 +131,10 @@ public class JobTests : Play
         Assert.Equal("rect", Cell(7, 2).img.spriteName);
         Assert.Equal(-45, Get<Transform>("btn_8").localPosition.y);
         Assert.Equal(-720, Get<Transform>("pallet").localPosition.x);
+
+        Run("click pauseGame", "click home", "wait 0.3");
+        Open(1);
+        Assert.Equal(1, PlayerPrefs.GetInt("clearLevel"));
     }
 
     [Fact]

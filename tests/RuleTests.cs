@@ -6,6 +6,8 @@ public class Probe : MonoBehaviour { }
 
 public class Lone : MonoBehaviour { }
 
+public class Placed : Singleton<Placed> { }
+
 /// <summary>The rules the jobs rest on.</summary>
 public class RuleTests : Play
 {
@@ -72,10 +74,14 @@ public class RuleTests : Play
         Probe placed = new GameObject("placed").AddComponent<Probe>();
         Assert.Same(placed, Singleton<Probe>.Instance);
 
+        Placed first = new GameObject("first").AddComponent<Placed>();
+        Assert.Same(first, Singleton<Placed>.Instance);
+
         Lone made = Singleton<Lone>.Instance;
         Assert.Equal("Lone", made.gameObject.name);
         Open(2);
         Assert.True(made);
         Assert.Same(made, Singleton<Lone>.Instance);
+        Assert.True(Singleton<Placed>.Instance);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Application, PlayerPrefs (kept in a file in persistentDataPath), Screen, Time,
-// Mathf and Debug. The platform is Android; OpenURL prints the address and Quit stops the host.
+// Mathf and Debug. The platform is Android; OpenURL prints the address; Quit sends
+// OnApplicationQuit and stops the host.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +27,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Debug.Log("quit");
+            Engine.SendToAll("OnApplicationQuit", null);
             Engine.quit = true;
         }
     }

@@ -25,6 +25,7 @@ namespace UnityEngine
         {
             base.Kill();
             gameObject.components.Remove(this);
+            Engine.Call(this, "OnDestroy");
         }
     }
 

@@ -71,7 +71,11 @@ namespace UnityEngine
         internal override void Kill()
         {
             base.Kill();
-            foreach (Component c in components) c.destroyed = true;
+            foreach (Component c in components)
+            {
+                c.destroyed = true;
+                Engine.Call(c, "OnDestroy");
+            }
             foreach (Transform child in transform.children.ToList()) child.gameObject.Kill();
             transform.parent = null;
             Engine.objects.Remove(this);
