@@ -125,7 +125,7 @@ public class LevelManager : MonoBehaviour {
 		// aspect to the device aspect, e.g. 1280x720 gives 1.0 and 2160x1080 gives 0.89.
 		if(Vars.screenWid == 0){
 			float f1 = 16/9f;
-			float f2 = (float)Screen.height/(float)Screen.width;
+			float f2 = (float)Screen.height/Screen.width;
 			Vars.screenWid = f1/f2;
 			Vars.init ();
 			Singleton<AdMobManager>.Instance.Init ();
@@ -226,12 +226,6 @@ public class LevelManager : MonoBehaviour {
 			GameObject.Destroy(t.gameObject);
 		}
 		
-		int maxSize = Vars.img.width;
-
-		if(Vars.img.height > Vars.img.width){
-			maxSize = Vars.img.height;
-		}
-
 		// The picture fits a 500x600 box. For a 50x40 image sizeW is 10 and sizeH is 15; the
 		// smaller value, 10, becomes the cell size so both sides fit.
 		sizeW = 500 / (float)Vars.img.width;
@@ -265,9 +259,6 @@ public class LevelManager : MonoBehaviour {
 			pixelSize = sizeH;
 		}
 		
-		float x = 0f;
-		float y = 0f;
-		
 		pixels = new PIXEL[Vars.img.width, Vars.img.height];
 		
 		for (int i=0; i < Vars.colors.GetLength(0); i++) {
@@ -278,9 +269,7 @@ public class LevelManager : MonoBehaviour {
 					int cNum = Vars.pickColor.IndexOf(Vars.colors[i,j]);
 					checkCnt[cNum]++;
 
-					GameObject pixel = null;
-					int intPixelSize = Mathf.RoundToInt (pixelSize);
-					pixel = NGUITools.AddChild(parent, pixelObj);
+					GameObject pixel = NGUITools.AddChild(parent, pixelObj);
 					pixel.GetComponent<UISprite>().width = 2;
 					pixel.GetComponent<UISprite>().height = 2;
 					// The 2% overscale makes neighbouring cells overlap slightly, so no seams show
@@ -292,7 +281,7 @@ public class LevelManager : MonoBehaviour {
 					pixels[i,j].setInit(cNum+1, Vars.colors[i,j],false);
 					pixel.name = "PIXEL_" + i +"_" + j;
 
-					pixel.transform.localPosition = new Vector2(x+i*pixelSize,y+j*pixelSize);
+					pixel.transform.localPosition = new Vector2(i*pixelSize,j*pixelSize);
 				}
 			}
 		}
@@ -327,7 +316,6 @@ public class LevelManager : MonoBehaviour {
 	void makePallet(){
 		
 		int palletCount = Vars.pickColor.Count;
-		int paletteOffset = 8;
 		int palletSize = 80;
 		
 		// Palette button size depends on the colour count: up to 16 colours get 80, up to 24 get
@@ -546,8 +534,8 @@ public class LevelManager : MonoBehaviour {
 
 	}
 
-	void colorMove(Vector2 f){
-		moveDis = f.x - startColorDrag.x;
+	void colorMove(Vector2 pos){
+		moveDis = pos.x - startColorDrag.x;
 
 		pallet.transform.localPosition = new Vector3 (-pageNum*720 +moveDis,-500f,0);
 
@@ -590,18 +578,17 @@ public class LevelManager : MonoBehaviour {
 
 	}
 
-	void touchMove(Vector2 f){
+	void touchMove(Vector2 pos){
 		// The palette strip is below -355, so touches there never pan or paint the canvas.
-		if(f.y < -355f){
+		if(pos.y < -355f){
 			return;
 		}
 
-		Vector2 close = f;
 		if(startPos == Vector2.zero){
-			startPos = close;
+			startPos = pos;
 		} else {
 			// Moving more than 15 units before drag-paint starts turns the gesture into a pan.
-			if(Vector2.Distance(startPos, close) > 15f && !isDrag){
+			if(Vector2.Distance(startPos, pos) > 15f && !isDrag){
 				isMove = true;
 				pressTime = 0f;
 			}
@@ -614,8 +601,7 @@ public class LevelManager : MonoBehaviour {
 					if(pressTime > 0.15f && !isDrag){
 						if(selectColor >= 0){
 							isDrag = true;
-							Index _i  = getPixel(f);
-							curPixel = _i;
+							curPixel = getPixel(pos);
 							if(curPixel.x >= 0 && curPixel.y >= 0){
 								if(pixels[curPixel.x, curPixel.y] != null){
 									if(selectColor == 100){
@@ -639,15 +625,15 @@ public class LevelManager : MonoBehaviour {
 		if(isMove){
 			// Pan distance is multiplied by cameraSize so the picture follows the finger at any
 			// zoom level.
-			move(targetStartPos - (startPos - close) * cameraSize);
+			move(targetStartPos - (startPos - pos) * cameraSize);
 		}
 		if(isDrag){
-			Index _i  = getPixel(f);
+			Index cell = getPixel(pos);
 			// Each cell is painted only once while the finger stays inside it.
-			if(curPixel.x == _i.x && curPixel.y == _i.y){
+			if(curPixel.x == cell.x && curPixel.y == cell.y){
 				return;
 			}
-			curPixel = _i;
+			curPixel = cell;
 			if(curPixel.x >= 0 && curPixel.y >= 0){
 				if(pixels[curPixel.x, curPixel.y] != null){
 					if(selectColor == 100){
@@ -769,7 +755,7 @@ public class LevelManager : MonoBehaviour {
 			startDis = _distance;
 		}
 		float _dis = (_distance-startDis)/1200f;
-		cameraSize = startSize - _dis/1f;
+		cameraSize = startSize - _dis;
 
 		//카메라 최소 크기보다 작으면 최소 크기로 고정
 		if(cameraSize < pixelSize/100f){
@@ -894,8 +880,8 @@ public class LevelManager : MonoBehaviour {
 		zoomOutBtn.GetComponent<BoxCollider> ().enabled = false;
 	}
 
-	Index getPixel(Vector2 _f){
-		if(_f.y < -355f){
+	Index getPixel(Vector2 pos){
+		if(pos.y < -355f){
 			return new Index(-1,-1);
 		}
 		
@@ -904,10 +890,10 @@ public class LevelManager : MonoBehaviour {
 		// Screen point to canvas-local point: scaled by the zoom, then offset by the canvas
 		// origin, then divided by the cell size. For example, with size 0.5, origin (-250,-200),
 		// cell 10 and touch (100,0), the local point is (300,200), which is cell (30,20).
-		Vector2 f = _f * cameraSize - new Vector2(parent.transform.localPosition.x, parent.transform.localPosition.y);
+		Vector2 local = pos * cameraSize - new Vector2(parent.transform.localPosition.x, parent.transform.localPosition.y);
 
-		x = (int)(f.x/pixelSize);
-		y = (int)(f.y/pixelSize);
+		x = (int)(local.x/pixelSize);
+		y = (int)(local.y/pixelSize);
 		
 		if(x < 0 || y < 0 || x > Vars.img.width-1 || y > Vars.img.height-1){
 			return new Index(-1,-1);
@@ -985,8 +971,6 @@ public class LevelManager : MonoBehaviour {
 	void clear(){
 		magicCancel();
 
-		string filePath = Application.persistentDataPath + "/"+ Vars.selectLevel +".PNG";
-		
 		Texture2D loadedImg = Resources.Load<Texture2D>("LEVEL/"+Vars.selectLevel);
 		
 		clearTexture.mainTexture = loadedImg;

@@ -269,11 +269,10 @@ public class StageManager : MonoBehaviour
     /// <summary>
     /// One page change per press: isMove locks further moves until release.
     /// </summary>
-    void touchMove(Vector2 f)
+    void touchMove(Vector2 pos)
     {
         if (isMove) return;
 
-        Vector2 pos = f;
         // Vector2.zero marks no gesture started, so a touch exactly at screen centre restarts the
         // anchor each frame.
         if (startPos == Vector2.zero)
