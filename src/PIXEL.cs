@@ -7,7 +7,7 @@ using UnityEngine;
 public class PIXEL : MonoBehaviour
 {
     public Color color = Color.white;
-    private Color chechColor = Color.white;
+    private Color paintedColor = Color.white;
 
     public UISprite img;
     int num;
@@ -30,8 +30,8 @@ public class PIXEL : MonoBehaviour
     {
         if(!correct && !wrong)
         {
-            chechColor = _color;
-            if (chechColor.a < 1) chechColor.a = 1;
+            paintedColor = _color;
+            if (paintedColor.a < 1) paintedColor.a = 1;
 
             // Exact Color equality, so any channel difference, alpha included, counts as a miss.
             if (color == _color)
@@ -57,8 +57,8 @@ public class PIXEL : MonoBehaviour
     {
         if (!correct)
         {
-            chechColor = _color;
-            if (chechColor.a < 1) chechColor.a = 1;
+            paintedColor = _color;
+            if (paintedColor.a < 1) paintedColor.a = 1;
 
             if (color == _color)
             {
@@ -105,7 +105,7 @@ public class PIXEL : MonoBehaviour
         {
             if(!correct)
             {
-                img.color = chechColor;
+                img.color = paintedColor;
                 img.alpha = 0.6f;
             }
         }
@@ -124,8 +124,8 @@ public class PIXEL : MonoBehaviour
             }
             wrong = false;
             img.spriteName = "img_" + num;
-            chechColor = Color.white;
-            img.color = chechColor;
+            paintedColor = Color.white;
+            img.color = paintedColor;
             img.alpha = 0.6f;
         }
     }

@@ -133,11 +133,11 @@ public class StageManager : MonoBehaviour
             continueBaseTexture.mainTexture = baseTexture;
             continueBaseTexture.color = new Color(0.3f, 0.3f, 0.3f, 0.3f);
 
-            int lng = 0;
-            if (baseTexture.width > baseTexture.height) lng = baseTexture.width;
-            else lng = baseTexture.height;
+            int maxSize = 0;
+            if (baseTexture.width > baseTexture.height) maxSize = baseTexture.width;
+            else maxSize = baseTexture.height;
 
-            float size = 512f / lng;
+            float size = 512f / maxSize;
             // Fits the longer side to 512 and rounds each side up to an even number, e.g. 300x200
             // scales to 512x341, then 512x342.
             continueBaseTexture.width = (int)(baseTexture.width * size) + (int)(baseTexture.width * size) % 2;
