@@ -253,7 +253,7 @@ public class JobTests : Play
         Assert.Equal(2, Vars.selectLevel);
         Assert.DoesNotContain("ad: interstitial", Since(mark));
         PaintAll();
-        Run("wait 1.1", "click nextGame", "wait 0.3");
+        Run("wait 1.1", "click nextGame", "wait 0.2");
         Assert.Contains("ad: interstitial", Since(mark));
         Assert.Equal(30, Children("parent").Count);
         PaintAll();

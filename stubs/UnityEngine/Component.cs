@@ -39,7 +39,7 @@ namespace UnityEngine
         internal bool started;
 
         /// <summary>Calls the method of that name after the given seconds.</summary>
-        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.clock + time));
     }
 
     public class Transform : Component, IEnumerable
