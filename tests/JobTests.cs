@@ -4,13 +4,13 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, played through the typed commands.</summary>
+/// <summary>One test a job of the game, played through the typed commands.</summary>
 public class JobTests : Play
 {
     static readonly Color grey = new Color(0.7f, 0.7f, 0.7f, 1);
 
     [Fact]
-    public void Job01_start_sets_up_once_then_lays_out_a_tile_per_level()
+    public void Start_sets_up_once_then_lays_out_a_tile_per_level()
     {
         ClearLevelOne();
         Assert.Single(Regex.Matches(output.ToString(), "ad: init"));
@@ -26,7 +26,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_first_choice_opens_the_how_to_and_its_close_opens_the_level()
+    public void First_choice_opens_the_how_to_and_its_close_opens_the_level()
     {
         Run("wait 0.3", "click 1");
         Assert.Equal("dot_01", Get<UISprite>("dot1").spriteName);
@@ -44,7 +44,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_cleared_level_offers_close_renew_and_continue()
+    public void Cleared_level_offers_close_renew_and_continue()
     {
         ClearLevelOne();
         Run("click 1");
@@ -63,7 +63,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_sound_toggle_is_saved_and_silences_every_clip()
+    public void Sound_toggle_is_saved_and_silences_every_clip()
     {
         int mark = Mark();
         Run("click setSnd", "click showHowTo", "click hideHowTo");
@@ -78,7 +78,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_back_key_closes_overlays_in_order_then_asks_to_exit()
+    public void Back_key_closes_overlays_in_order_then_asks_to_exit()
     {
         ClearLevelOne();
         Run("click 1", "click showHowTo", "key Escape");
@@ -107,7 +107,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_alpha0_wipes_saved_preferences()
+    public void Alpha0_wipes_saved_preferences()
     {
         Run("click setSnd");
         Assert.Equal(1, PlayerPrefs.GetInt("snd"));
@@ -116,7 +116,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_level_builds_palette_and_cells_and_restores_progress()
+    public void Level_builds_palette_and_cells_and_restores_progress()
     {
         Open(2);
         Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), Children("pallet").Select(t => t.Find("Label").GetComponent<UILabel>().text));
@@ -138,7 +138,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_choosing_a_colour_greys_its_cells_and_swipes_turn_pages()
+    public void Choosing_a_colour_greys_its_cells_and_swipes_turn_pages()
     {
         Open(2);
         Run("click btn_1");
@@ -158,7 +158,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_taps_and_held_drags_paint_and_a_finished_colour_is_marked_done()
+    public void Taps_and_held_drags_paint_and_a_finished_colour_is_marked_done()
     {
         Open(1);
         Tap(Cell(2, 0));
@@ -182,7 +182,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_drag_pans_within_the_canvas_and_zoom_keeps_its_limits()
+    public void Drag_pans_within_the_canvas_and_zoom_keeps_its_limits()
     {
         Open(2);
         Run("drag 360 700 1000 1200");
@@ -204,7 +204,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_reset_tool_clears_wrong_cells_and_keeps_right_ones()
+    public void Reset_tool_clears_wrong_cells_and_keeps_right_ones()
     {
         Open(1);
         Tap(Cell(2, 0));
@@ -219,7 +219,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_last_right_cell_clears_the_level()
+    public void Last_right_cell_clears_the_level()
     {
         Open(3);
         int mark = Mark();
@@ -244,7 +244,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_next_shows_an_interstitial_every_second_level_and_asks_once_for_a_review()
+    public void Next_shows_an_interstitial_every_second_level_and_asks_once_for_a_review()
     {
         Open(1);
         PaintAll();
@@ -268,7 +268,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_pause_resumes_and_home_returns_to_the_level_select()
+    public void Pause_resumes_and_home_returns_to_the_level_select()
     {
         Open(1);
         int mark = Mark();
@@ -295,7 +295,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job15_magic_pencil_paints_right_colours_for_fifteen_seconds()
+    public void Magic_pencil_paints_right_colours_for_fifteen_seconds()
     {
         Open(2);
         Run("click magicPenClick");
@@ -319,7 +319,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job16_background_saves_progress_for_the_next_load()
+    public void Background_saves_progress_for_the_next_load()
     {
         Open(1);
         Tap(Cell(0, 0));
