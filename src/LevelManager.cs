@@ -124,9 +124,9 @@ public class LevelManager : MonoBehaviour {
 		// setup of globals and ads runs here once. The value is the ratio of the 16:9 reference
 		// aspect to the device aspect, e.g. 1280x720 gives 1.0 and 2160x1080 gives 0.89.
 		if(Vars.screenWid == 0){
-			float f1 = 16/9f;
-			float f2 = (float)Screen.height/Screen.width;
-			Vars.screenWid = f1/f2;
+			float baseRatio = 16/9f;
+			float screenRatio = (float)Screen.height/Screen.width;
+			Vars.screenWid = baseRatio/screenRatio;
 			Vars.init ();
 			Singleton<AdMobManager>.Instance.Init ();
 		}
@@ -745,17 +745,17 @@ public class LevelManager : MonoBehaviour {
 		isDrag = false;
 		Touch touchOne = Input.GetTouch(0);
 		Touch touchTwo = Input.GetTouch(1);
-		float _distance = Vector2.Distance(touchOne.position, touchTwo.position);
+		float distance = Vector2.Distance(touchOne.position, touchTwo.position);
 		// Baselines are captured at the first two-finger frame and reset when all touches end.
 		// Every 1200 screen pixels of spread change the orthographic size by 1.
 		if (startSize == 0) {
 			startSize = cameraSize;
 		}
 		if (startDis == 0) {
-			startDis = _distance;
+			startDis = distance;
 		}
-		float _dis = (_distance-startDis)/1200f;
-		cameraSize = startSize - _dis;
+		float sizeChange = (distance-startDis)/1200f;
+		cameraSize = startSize - sizeChange;
 
 		//카메라 최소 크기보다 작으면 최소 크기로 고정
 		if(cameraSize < pixelSize/100f){
@@ -1029,9 +1029,9 @@ public class LevelManager : MonoBehaviour {
 
 		// The review prompt appears once, on the fourth clear of a session, if it was never shown
 		// before.
-		int findR = PlayerPrefs.GetInt ("review");
+		int reviewed = PlayerPrefs.GetInt ("review");
 		Vars.clearTime ++;
-		if(Vars.clearTime == 4 && findR < 1){
+		if(Vars.clearTime == 4 && reviewed < 1){
 			PlayerPrefs.SetInt ("review",1);
 			showReview();
 		} else {
@@ -1106,9 +1106,9 @@ public class LevelManager : MonoBehaviour {
 		}
 		
 		myTexture.Apply();
-		byte[] a = myTexture.EncodeToPNG();
+		byte[] png = myTexture.EncodeToPNG();
 		Destroy(myTexture);
-		System.IO.File.WriteAllBytes(path, a);
+		System.IO.File.WriteAllBytes(path, png);
 	}
 
 	/// <summary>

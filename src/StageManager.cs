@@ -56,9 +56,9 @@ public class StageManager : MonoBehaviour
         {
             // screenWid is the 16:9 reference ratio over the device's height/width; a 1080x2160
             // screen gives 1.778/2 = 0.889.
-            float wid = 1280f / 720;
-            float hei = (float)Screen.height / Screen.width;
-            Vars.screenWid = wid / hei;
+            float baseRatio = 1280f / 720;
+            float screenRatio = (float)Screen.height / Screen.width;
+            Vars.screenWid = baseRatio / screenRatio;
             Vars.init();
             Singleton<AdMobManager>.Instance.Init();
         }
