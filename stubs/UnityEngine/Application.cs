@@ -1,5 +1,5 @@
-// Stand-in for Unity's Application, PlayerPrefs (kept in a file in persistentDataPath), Screen, Time,
-// Mathf and Debug. The platform is Android; OpenURL prints the address; Quit sends
+// Stand-in for Unity's Application, PlayerPrefs (kept in a file in persistentDataPath), Screen, Time
+// and Debug. The platform is Android; OpenURL prints the address; Quit sends
 // OnApplicationQuit and stops the host.
 using System;
 using System.Collections.Generic;
@@ -78,11 +78,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-    }
-
-    public static class Mathf
-    {
-        public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 
     public static class Debug
